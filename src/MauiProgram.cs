@@ -1,0 +1,26 @@
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Maui.Controls.Hosting;
+using Microsoft.Maui.Hosting;
+
+namespace UniversalApp;
+
+public static class MauiProgram
+{
+	public static Microsoft.Maui.Hosting.MauiApp CreateMauiApp()
+	{
+		var builder = Microsoft.Maui.Hosting.MauiApp.CreateBuilder();
+		builder.UseMauiApp<App>().ConfigureFonts(fonts =>
+		{
+			fonts.AddFont("OpenSans-Regular.ttf", "OpenSansRegular");
+		});
+		builder.Services.AddMauiBlazorWebView();
+
+#if DEBUG
+		builder.Services.AddBlazorWebViewDeveloperTools();
+		builder.Logging.AddDebug();
+#endif
+
+		return builder.Build();
+	}
+}
