@@ -1,5 +1,4 @@
 // Stand-in for the service registrations of MAUI's BlazorWebView package.
-using Microsoft.Extensions.DependencyInjection.Extensions;
 
 namespace Microsoft.Extensions.DependencyInjection;
 
