@@ -14,7 +14,7 @@ public partial class EditInvoice : ComponentBase
     private Models.Invoice invoice = new();
     private List<Models.Item> invoiceItems = new();
     bool savedChanges = false;
-    bool deleteInvoice = false;
+    bool confirmDelete = false;
     bool confirmSave = false;
     
     /// <summary>
@@ -23,12 +23,11 @@ public partial class EditInvoice : ComponentBase
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
-        int id = InvoiceId;
-        invoice = invoiceService.dbGetInvoice(id);
+        invoice = invoiceService.dbGetInvoice(InvoiceId);
 
         if (invoice != null)
         {
-            invoiceItems = invoiceService.dbGetItems(id);
+            invoiceItems = invoiceService.dbGetItems(InvoiceId);
         }
     }
 
@@ -48,14 +47,14 @@ public partial class EditInvoice : ComponentBase
     /// </summary>
     public void StartDeleteInvoiceConfirmation()
     {
-        deleteInvoice = true;
+        confirmDelete = true;
         confirmSave = false;
     }
 
     public void StartSaveChangesConfirmation()
     {
         confirmSave = true;
-        deleteInvoice = false;
+        confirmDelete = false;
     }
 
     public void ConfirmDeleteInvoice()
