@@ -1,10 +1,7 @@
-using System.ComponentModel.DataAnnotations;
 using System.Globalization;
-using System.IO;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Microsoft.Maui.Storage;
 using UniversalApp.Models;
 using UniversalApp.Services;
 
@@ -54,7 +51,7 @@ namespace UniversalApp.Pages
             // CreateBinder writes the text back into the profile only on change, which fires on
             // blur, not on every keystroke. The third argument is the current value it falls back
             // to when conversion fails.
-            builder.AddAttribute<ChangeEventArgs>(17, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.FirstName = value, currentUser.FirstName));
+            builder.AddAttribute(17, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.FirstName = value, currentUser.FirstName));
             // This tells the renderer that the onchange handler just above updates "value". The
             // renderer can then keep the DOM value in step with what the user typed, without
             // resetting the input. It must follow the value and onchange pair of the same element.
@@ -68,7 +65,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(22, "name", "lname");
             builder.AddAttribute(23, "type", "text");
             builder.AddAttribute(24, "value", BindConverter.FormatValue(currentUser.LastName));
-            builder.AddAttribute<ChangeEventArgs>(25, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.LastName = value, currentUser.LastName));
+            builder.AddAttribute(25, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.LastName = value, currentUser.LastName));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
 
@@ -82,7 +79,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(30, "name", "business-name");
             builder.AddAttribute(31, "type", "text");
             builder.AddAttribute(32, "value", BindConverter.FormatValue(currentUser.BusinessName));
-            builder.AddAttribute<ChangeEventArgs>(33, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BusinessName = value, currentUser.BusinessName));
+            builder.AddAttribute(33, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BusinessName = value, currentUser.BusinessName));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -94,7 +91,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(38, "name", "business-num");
             builder.AddAttribute(39, "type", "text");
             builder.AddAttribute(40, "value", BindConverter.FormatValue(currentUser.BusinessNumber));
-            builder.AddAttribute<ChangeEventArgs>(41, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BusinessNumber = value, currentUser.BusinessNumber));
+            builder.AddAttribute(41, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BusinessNumber = value, currentUser.BusinessNumber));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -106,7 +103,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(46, "name", "business-logo");
             builder.AddAttribute(47, "type", "text");
             builder.AddAttribute(48, "value", BindConverter.FormatValue(currentUser.LogoPath));
-            builder.AddAttribute<ChangeEventArgs>(49, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.LogoPath = value, currentUser.LogoPath));
+            builder.AddAttribute(49, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.LogoPath = value, currentUser.LogoPath));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -127,7 +124,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(58, "name", "email");
             builder.AddAttribute(59, "type", "email");
             builder.AddAttribute(60, "value", BindConverter.FormatValue(currentUser.Email));
-            builder.AddAttribute<ChangeEventArgs>(61, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Email = value, currentUser.Email));
+            builder.AddAttribute(61, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Email = value, currentUser.Email));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -139,7 +136,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(66, "name", "currency");
             builder.AddAttribute(67, "type", "text");
             builder.AddAttribute(68, "value", BindConverter.FormatValue(currentUser.Currency));
-            builder.AddAttribute<ChangeEventArgs>(69, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Currency = value, currentUser.Currency));
+            builder.AddAttribute(69, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Currency = value, currentUser.Currency));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -151,7 +148,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(74, "name", "bankName");
             builder.AddAttribute(75, "type", "text");
             builder.AddAttribute(76, "value", BindConverter.FormatValue(currentUser.BankName));
-            builder.AddAttribute<ChangeEventArgs>(77, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BankName = value, currentUser.BankName));
+            builder.AddAttribute(77, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BankName = value, currentUser.BankName));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -163,7 +160,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(82, "name", "bankAccNum");
             builder.AddAttribute(83, "type", "text");
             builder.AddAttribute(84, "value", BindConverter.FormatValue(currentUser.BankAccNumber));
-            builder.AddAttribute<ChangeEventArgs>(85, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BankAccNumber = value, currentUser.BankAccNumber));
+            builder.AddAttribute(85, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BankAccNumber = value, currentUser.BankAccNumber));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -175,7 +172,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(90, "name", "branchIdentifier");
             builder.AddAttribute(91, "type", "text");
             builder.AddAttribute(92, "value", BindConverter.FormatValue(currentUser.BranchIdentifier));
-            builder.AddAttribute<ChangeEventArgs>(93, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BranchIdentifier = value, currentUser.BranchIdentifier));
+            builder.AddAttribute(93, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.BranchIdentifier = value, currentUser.BranchIdentifier));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -199,7 +196,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(103, "value", BindConverter.FormatValue(currentUser.Phone, CultureInfo.InvariantCulture));
             // With a number input, the browser may send an empty or unparsable string. The binder
             // then keeps the previous Phone value rather than throwing.
-            builder.AddAttribute<ChangeEventArgs>(104, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Phone = value, currentUser.Phone, CultureInfo.InvariantCulture));
+            builder.AddAttribute(104, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Phone = value, currentUser.Phone, CultureInfo.InvariantCulture));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -213,7 +210,7 @@ namespace UniversalApp.Pages
             builder.AddAttribute(109, "name", "website");
             builder.AddAttribute(110, "type", "website");
             builder.AddAttribute(111, "value", BindConverter.FormatValue(currentUser.Website));
-            builder.AddAttribute<ChangeEventArgs>(112, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Website = value, currentUser.Website));
+            builder.AddAttribute(112, "onchange", EventCallback.Factory.CreateBinder(this, value => currentUser.Website = value, currentUser.Website));
             builder.SetUpdatesAttributeName("value");
             builder.CloseElement();
             builder.CloseElement();
@@ -227,7 +224,7 @@ namespace UniversalApp.Pages
             builder.OpenElement(114, "button");
             builder.AddAttribute(115, "class", "btn-warn text-xl p-2 mt-3");
             // SaveUser is synchronous, so the callback completes before the component re-renders.
-            builder.AddAttribute<MouseEventArgs>(116, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveUser));
+            builder.AddAttribute(116, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveUser));
             builder.AddContent(117, "Save changes");
             builder.CloseElement();
         }
