@@ -7,9 +7,9 @@ namespace UniversalApp;
 
 public static class MauiProgram
 {
-	public static Microsoft.Maui.Hosting.MauiApp CreateMauiApp()
+	public static MauiApp CreateMauiApp()
 	{
-		var builder = Microsoft.Maui.Hosting.MauiApp.CreateBuilder();
+		var builder = MauiApp.CreateBuilder();
 		builder.UseMauiApp<App>().ConfigureFonts(fonts =>
 		{
 			fonts.AddFont("OpenSans-Regular.ttf", "OpenSansRegular");
