@@ -18,21 +18,19 @@ namespace UniversalApp
         public static string s = "REPLACE_WITH_HEX_SALT";
 
         /// <summary>
-        /// Returns 32 random bytes as 64 hex characters, despite the local variable name.
+        /// Returns 32 random bytes as 64 hex characters.
         /// </summary>
         public static string GenerateRandomData()
         {
             uint capacity = 32;
 
             IBuffer randomBuffer;
-            string strBase64;
 
             // Generate a random number.
             randomBuffer = CryptographicBuffer.GenerateRandom(capacity);
 
             // Encode the buffer to a hexadecimal string (for display).
-            strBase64 = CryptographicBuffer.EncodeToHexString(randomBuffer);
-            return strBase64;
+            return CryptographicBuffer.EncodeToHexString(randomBuffer);
 
         }
 
@@ -102,12 +100,12 @@ namespace UniversalApp
             // One derivation supplies both key and IV, so the same password and salt always give
             // the same IV.
             IBuffer keyIv = CryptographicEngine.DeriveKeyMaterial(pbkdf2Key, pbkdf2Params, totalSize);
-            byte[] keyIv2 = keyIv.ToArray();
+            byte[] keyIvBytes = keyIv.ToArray();
 
             keyMaterial = CryptographicBuffer.CreateFromByteArray(
-                keyIv2.Take(sizeKey).ToArray());
+                keyIvBytes.Take(sizeKey).ToArray());
             iv = CryptographicBuffer.CreateFromByteArray(
-                keyIv2.Skip(sizeKey).Take(sizeVector).ToArray());
+                keyIvBytes.Skip(sizeKey).Take(sizeVector).ToArray());
         }
     }
 }
